@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIGame : UIBaseScreen
+{
+    protected override void OnAwake() 
+    {     
+        
+    }
+}
