@@ -65,7 +65,10 @@ public static class Host
         {
             Console.WriteLine("No button " + name + " on screen.");
         }
-        button?.Click();
+        else
+        {
+            button.Click();
+        }
         Engine.Frame(FrameTime);
     }
 

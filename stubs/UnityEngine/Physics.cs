@@ -21,7 +21,7 @@ namespace UnityEngine
             float floor = float.NegativeInfinity;
             foreach (var c in colliders)
             {
-                if (!c.isTrigger && !c.GetComponent<Rigidbody>() && c.transform.position.y <= p.y && (own ? own.Touches(c) : c.Touches(p, 0)))
+                if (!c.isTrigger && !c.GetComponent<Rigidbody>() && c.transform.position.y <= p.y && c.Touches(p, own ? own.radius : 0))
                 {
                     floor = Math.Max(floor, c.transform.position.y);
                 }
