@@ -34,6 +34,13 @@ public class Attack : MonoBehaviour
         }      
     }
 
+    private void OnDisable()
+    {
+        // Deactivation, as on death, stops the coroutine before it clears attackCo.
+        IsAttacking = false;
+        attackCo = null;
+    }
+
     private IEnumerator Attacking()
     {
         IsAttacking = true;

@@ -45,6 +45,14 @@ public class Dash : MonoBehaviour
         dashCo = StartCoroutine(Dashing());
     }
 
+    private void OnDisable()
+    {
+        // Deactivation, as on death, stops the coroutine before it restores these.
+        IsDashing = false;
+        tr.enabled = false;
+        canDash = true;
+    }
+
     private IEnumerator Dashing()
     {
         tr.enabled = true;

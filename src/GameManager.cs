@@ -26,9 +26,6 @@ public class GameManager : Singleton<GameManager>
             // InitPlayer must run before the player's Start, which reads PlayerId.
             player.InitPlayer(i, playerColors[i]);
         }
-
-        // UIManager viene de la escena del menú y su Start no se vuelve a ejecutar.
-        Singleton<UIManager>.Instance.Show<UIGame>();
     }
 
     public void AreAllHomesOwnedByOnePlayer(PlayerController player)
@@ -44,7 +41,6 @@ public class GameManager : Singleton<GameManager>
         Debug.Log("Player " + (player.PlayerId + 1) + " wins! Color: " + player.PlayerColor);
 
         // Vuelve al menú principal para preparar otra partida.
-        Singleton<UIManager>.Instance.Show<UIMainMenu>();
         SceneManager.LoadScene(0);
     }
 }

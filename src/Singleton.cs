@@ -19,11 +19,12 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
     protected virtual void Awake()
     {
-        // Reading Instance first sets _instance when empty; duplicates are destroyed but OnAwake
-        // still runs on them.
+        // Reading Instance first sets _instance when empty; a duplicate is destroyed and skips
+        // OnAwake.
         if (Instance != this)
         {
             Destroy(gameObject);
+            return;
         }
 
         OnAwake();

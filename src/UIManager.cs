@@ -19,6 +19,8 @@ public class UIManager : Singleton<UIManager>
         // Evitamos que se destruya el manejador de UI al cambiar de escena y buscamos todas las pantallas de la escena actual.
         DontDestroyOnLoad(gameObject);
         SetScreens();
+        // Start runs once, so each scene load shows its screen again.
+        SceneManager.sceneLoaded += (scene, mode) => Start();
     }
 
     void SetScreens()

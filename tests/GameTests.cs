@@ -94,6 +94,10 @@ public class GameTests
         Host.Wait(0.45f);
         Assert.Equal(new[] { 3, 2 }, players.Select(p => p.currentHp));
         Assert.Equal(2 / 3f, Object.FindObjectsOfType<HealthBar>()[1].bar.fillAmount, 3);
+        // A shooter who dies holding the trigger fires again once respawned.
+        players[0].OnHit(3);
+        Host.Wait(5.3f);
+        Assert.Equal(1, players[1].currentHp);
     }
 
     [Fact]
@@ -128,6 +132,18 @@ public class GameTests
         float start = player.transform.position.x;
         Host.Wait(0.25f);
         Assert.True(player.transform.position.x - start < 1);
+        // A player who dies mid-dash walks and dashes again once respawned.
+        Input.SetAxis("Horizontal", 0);
+        Host.Wait(2);
+        Input.SetAxis("Horizontal", 1);
+        Host.Wait(0.05f);
+        Input.SetAxis("LeftTrigger", 0);
+        Host.Wait(0.05f);
+        player.OnHit(3);
+        Input.SetAxis("Horizontal", -1);
+        Input.SetAxis("LeftTrigger", 1);
+        Host.Wait(5.4f);
+        Assert.True(player.transform.position.x < -2);
     }
 
     [Fact]
