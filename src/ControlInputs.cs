@@ -33,14 +33,14 @@ public class ControlInputs : MonoBehaviour
         // same default input.
         if (Input.GetJoystickNames().Length > 0)
         {
-            horizontalInput += (_playerId).ToString();
-            verticalInput += (_playerId).ToString();
+            horizontalInput += _playerId.ToString();
+            verticalInput += _playerId.ToString();
 
-            rightHorizontalInput += (_playerId).ToString();
-            rightVerticalInput += (_playerId).ToString();
+            rightHorizontalInput += _playerId.ToString();
+            rightVerticalInput += _playerId.ToString();
 
-            rightTriggerInput += (_playerId).ToString();
-            leftTriggerInput += (_playerId).ToString();
+            rightTriggerInput += _playerId.ToString();
+            leftTriggerInput += _playerId.ToString();
         }
 
         IsReady = true;

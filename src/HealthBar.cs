@@ -35,11 +35,7 @@ public class HealthBar : MonoBehaviour
 
     public void AdjustHealthBar(int hpLeft, int maxHp)
     {
-        float ratio;
-
         // Float division, so 2 of 4 hp gives 0.5; maxHp must not be zero.
-        ratio = (float)hpLeft / (float)maxHp;
-
-        bar.fillAmount = ratio;
+        bar.fillAmount = (float)hpLeft / maxHp;
     }
 }

@@ -204,8 +204,8 @@ public class Home : MonoBehaviour
     private void ChangeOwnership(PlayerController player)
     {
         // Passing null clears ownership: meter to 0, color to white, no owner flags.
-        IsOwned = player != null ? true : false;
-        isOwnerOnProperty = player != null ? true : false;
+        IsOwned = player != null;
+        isOwnerOnProperty = player != null;
         percentToOwned = player != null ? 1 : 0;
         isCapturingPlayerOnProperty = false;
         attemptingToCapturePlayer = null;
@@ -222,7 +222,7 @@ public class Home : MonoBehaviour
 
     private void ChangeAttemptingToCapturePlayer(PlayerController player)
     {
-        attemptingToCapturePlayer = player != null ? player : null;
+        attemptingToCapturePlayer = player;
 
         // The meter shows the capturer's color only while the home is unowned; an owned home keeps
         // its owner's color.
