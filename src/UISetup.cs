@@ -61,7 +61,7 @@ public class UISetup : UIBaseScreen
         if (startBtn != null)
         {
             // A disabled Start button is drawn black; disabling the component also blocks clicks.
-            startBtn.GetComponent<Image>().color = isEnabled ? new Color(1, 1, 1, 1) : new Color(0, 0, 0, 1);
+            startBtn.GetComponent<Image>().color = isEnabled ? Color.white : Color.black;
             startBtn.enabled = isEnabled;
         }
     }
@@ -72,7 +72,7 @@ public class UISetup : UIBaseScreen
         { 
             // The chosen button is fully opaque and the others are dimmed; -1 dims them all.
             // Unlike OnAwake, this loop has no null check per button.
-            playerAmountBtn[i].image.color = i == index ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.35f);          
+            playerAmountBtn[i].image.color = i == index ? Color.white : new Color(1, 1, 1, 0.35f);          
         }
     }
 }
