@@ -41,10 +41,10 @@ public class Bullet : MonoBehaviour
     {
         if(other.gameObject.GetComponent<PlayerController>())
         {
-            var playerCollider = other.gameObject.GetComponent<PlayerController>();
+            var hitPlayer = other.gameObject.GetComponent<PlayerController>();
 
             // Ignores the shooter's own collider; the target must also carry an ITarget component.
-            if (playerCollider != shooter)
+            if (hitPlayer != shooter)
             {
                 other.gameObject.GetComponent<ITarget>().OnHit(damage);
                 Destroy(this.gameObject);
