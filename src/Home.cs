@@ -25,7 +25,7 @@ public class Home : MonoBehaviour
     private float percentToOwned = 0;
 
     private float notOwnedAndNoCapturePlayerTick = 1;
-    private float notOwnedAndButCapturePlayerTick = 0.75f;
+    private float notOwnedButCapturePlayerTick = 0.75f;
     private float notBeingCapturedButOwnedTick = 0.5f;
     private float ownedTickOnStay = 0.35f;
 
@@ -170,7 +170,7 @@ public class Home : MonoBehaviour
 
                             // Unowned capture fills at 0.75 per second, so a lone player needs
                             // about 1.3 seconds from an empty meter.
-                            float increment = IsOwned ? ownedTickOnStay : notOwnedAndButCapturePlayerTick;
+                            float increment = IsOwned ? ownedTickOnStay : notOwnedButCapturePlayerTick;
 
                             AdjustPercentToOwned(increment);
 
