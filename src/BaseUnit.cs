@@ -48,7 +48,7 @@ public abstract class BaseUnit : MonoBehaviour, ITarget
     public void OnDeath()
     {
         //Se desactiva el jugador y la barra de vidas
-        ToggleVisibile(false);
+        ToggleVisible(false);
         // A death from a fall also costs a life, and a unit with life at 0 or less is destroyed.
         life--;
         IsDead = true;
@@ -69,7 +69,7 @@ public abstract class BaseUnit : MonoBehaviour, ITarget
     private void Spawn()
     {
         //Se activa el jugador y sus barras de energía asociadas
-        ToggleVisibile(true);
+        ToggleVisible(true);
         // Respawn always places the unit at height 10 above the origin, whatever its death
         // position.
         transform.position = new Vector3(0, 10, 0);
@@ -83,7 +83,7 @@ public abstract class BaseUnit : MonoBehaviour, ITarget
         return transform;
     }
 
-    public void ToggleVisibile(bool isAlive)
+    public void ToggleVisible(bool isAlive)
     {
         gameObject.SetActive(isAlive);
         healthBar.gameObject.SetActive(isAlive);
